@@ -1,29 +1,27 @@
-// The start: does the host's part for the scripts on the UnityEngine stand-in: builds the scenes, runs frames, reads moves.
+// The start: the host's part, on the UnityEngine stand-in: builds the scenes, runs frames, reads moves.
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using Object = UnityEngine.Object;
+using static UnityEngine.Object;
 
 public static class Program
 {
     public static void Main(string[] args)
     {
-        Application.persistentDataPath = args.Length > 0 ? args[0] : Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
-        Start();
-        Console.WriteLine(Screen());
-        string line;
-        while (!Engine.quit && (line = Console.ReadLine()) != null)
+        Start(args.Length > 0 ? args[0] : Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData));
+        for (var line = ""; line != null && !Engine.quit; line = Console.ReadLine())
         {
             Step(line);
             Console.WriteLine(Screen());
         }
     }
 
-    public static void Start()
+    public static void Start(string saveFolder)
     {
+        Application.persistentDataPath = saveFolder;
         Engine.quit = false;
         Engine.scenes["MainMenu"] = MainMenu;
         Engine.scenes["Game"] = Game;
@@ -33,62 +31,38 @@ public static class Program
 
     public static void Step(string line)
     {
-        var menu = Object.FindObjectOfType<MainMenuScript>();
+        var menu = FindObjectOfType<MainMenuScript>();
         int frames = 1;
         Input.horizontal = 0;
-        foreach (var word in line.Split(' ', StringSplitOptions.RemoveEmptyEntries))
+        foreach (var word in line.Split())
         {
             if (word == "Play" && menu)
-            {
                 menu.Play();
-            }
             else if (word == "Quit" && menu)
-            {
                 menu.Quit();
-            }
             else if (word == "Left" || word == "Right")
-            {
                 Input.horizontal = word == "Left" ? -1 : 1;
-            }
             else if (int.TryParse(word, out var count))
-            {
                 frames = count;
-            }
             else if (Enum.TryParse<KeyCode>(word, out var key))
-            {
                 Input.pressed.Add(key);
-            }
         }
         for (int i = 0; i < frames && !Engine.quit; i++)
-        {
             Engine.Frame();
-        }
     }
 
     public static string Screen()
     {
-        var lines = new List<string> { Engine.scene };
-        foreach (var c in Object.FindObjectsOfType<Component>())
+        var lines = FindObjectsOfType<Component>().Select(c => c switch
         {
-            if (c is Text text)
-            {
-                lines.Add(text.text);
-            }
-            if (c is Image image && image.enabled)
-            {
-                lines.Add($"{c.gameObject.name} {image.sprite.name}");
-            }
-            if (c is SpriteRenderer sr && sr.enabled)
-            {
-                var p = c.transform.position;
-                lines.Add($"{c.gameObject.name} {p.x:0.0} {p.y:0.0} {sr.sprite?.name}" + (sr.color.a < 1 ? $" alpha {sr.color.a}" : ""));
-            }
-            if (c is AudioSource audio && audio.isPlaying)
-            {
-                lines.Add(c.gameObject.name);
-            }
-        }
-        return string.Join(Environment.NewLine, lines);
+            Text text => text.text,
+            Image image when image.enabled => $"{c.gameObject.name} {image.sprite.name}",
+            SpriteRenderer sr when sr.enabled => $"{c.gameObject.name} {c.transform.position.x:0.0} {c.transform.position.y:0.0} {sr.sprite?.name}"
+                + (sr.color.a < 1 ? $" alpha {sr.color.a}" : ""),
+            AudioSource audio when audio.isPlaying => c.gameObject.name,
+            _ => null
+        });
+        return string.Join("\n", lines.Where(l => l != null).Prepend(Engine.scene));
     }
 
     static void MainMenu()
@@ -105,29 +79,27 @@ public static class Program
         manager.losingMusic = new GameObject("LosingMusic").AddComponent<AudioSource>();
         manager.ded = new GameObject("ded");
         manager.ded.AddComponent<Text>().text = "You died";
-        manager.ded.SetActive(false);
 
-        var player = new GameObject("Player");
-        player.AddComponent<Rigidbody2D>();
-        player.AddComponent<SpriteRenderer>();
-        player.AddComponent<BoxCollider2D>();
-        var script = player.AddComponent<Player>();
+        var script = Body(new GameObject("Player")).AddComponent<Player>();
+        script.gameObject.AddComponent<Rigidbody2D>();
         script.scoreText = new GameObject("Score").AddComponent<Text>();
         script.Hearts = new[] { Icon("Life"), Icon("Life"), Icon("Life") };
         script.BombImage = Icon("BombIcon");
         script.BombImage.gameObject.AddComponent<UISprite>().Sprites = Sprites("BombIcon");
         script.skins = Enum.GetValues<PlayerSkins>().Select(s => new PlayerSkin { skin = s, sprites = Sprites(s.ToString()) }).ToArray();
 
-        var obstacle = Prefab("Obstacle").AddComponent<Obstacle>();
+        var obstacle = Body(new GameObject("Obstacle")).AddComponent<Obstacle>();
         obstacle.Sprites = Sprites("Obstacle");
         var prefabs = new List<GameObject> { obstacle.gameObject };
         foreach (var type in Enum.GetValues<PickupType>())
         {
-            var pickup = Prefab(type.ToString()).AddComponent<Pickup>();
+            var pickup = Body(new GameObject(type.ToString())).AddComponent<Pickup>();
             pickup.PickupType = type;
             pickup.Sprites = Sprites(type.ToString());
             prefabs.Add(pickup.gameObject);
         }
+        // Prefabs: inactive, so that only their copies run.
+        prefabs.ForEach(prefab => prefab.SetActive(false));
         new GameObject("Generator").AddComponent<Generator>().Obstacles = prefabs.ToArray();
     }
 
@@ -140,11 +112,10 @@ public static class Program
 
     static Sprite[] Sprites(string name) => Enumerable.Range(0, 4).Select(i => new Sprite { name = name + i }).ToArray();
 
-    static GameObject Prefab(string name)
+    static GameObject Body(GameObject body)
     {
-        var prefab = Engine.Prefab(name);
-        prefab.AddComponent<SpriteRenderer>();
-        prefab.AddComponent<BoxCollider2D>();
-        return prefab;
+        body.AddComponent<SpriteRenderer>();
+        body.AddComponent<BoxCollider2D>();
+        return body;
     }
 }

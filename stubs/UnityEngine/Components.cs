@@ -1,4 +1,4 @@
-// Stands in for the Unity engine: the components that the scripts use, with no drawing, physics or sound.
+// Stands in for the Unity engine: the components that the scripts use.
 namespace UnityEngine
 {
     public class Sprite : Object { }

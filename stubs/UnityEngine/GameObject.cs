@@ -1,4 +1,4 @@
-// Stands in for the Unity engine: GameObject, Component, Behaviour, MonoBehaviour and Transform.
+// Stands in for the Unity engine: Object, GameObject and the components.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -6,17 +6,50 @@ using System.Linq;
 
 namespace UnityEngine
 {
+    public class Object
+    {
+        static int _nextId;
+        int _id = ++_nextId;
+        internal bool destroyed;
+        public string name;
+
+        public int GetInstanceID() => _id;
+
+        public static implicit operator bool(Object o) => !(o is null || o.destroyed || o is Component c && c.gameObject.destroyed);
+        public static bool operator ==(Object a, Object b) => a ? (object)a == b : !b;
+        public static bool operator !=(Object a, Object b) => !(a == b);
+
+        public static T[] FindObjectsOfType<T>() where T : Object => Engine.objects.Where(g => g.activeSelf).SelectMany(g => g.components).OfType<T>().ToArray();
+        public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
+        public static Object FindObjectOfType(Type type) => FindObjectsOfType<Component>().FirstOrDefault(type.IsInstanceOfType);
+
+        public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation)
+        {
+            var copy = new GameObject(original.name);
+            copy.transform.position = position;
+            foreach (var component in original.components)
+            {
+                var clone = (Component)component.MemberwiseClone();
+                clone._id = ++_nextId;
+                copy.Attach(clone);
+            }
+            return copy;
+        }
+
+        public static void Destroy(Object obj) => Engine.doomed.Add(obj);
+        public static void DontDestroyOnLoad(Object target) => ((GameObject)target).kept = true;
+    }
+
     public class GameObject : Object
     {
-        internal List<Component> components = new List<Component>();
-        internal bool kept, prefab;
-        public Transform transform;
+        internal List<Component> components = new();
+        internal bool kept;
+        public Transform transform = new Transform();
         public bool activeSelf = true;
 
         public GameObject(string name)
         {
             this.name = name;
-            transform = new Transform { gameObject = this };
             Engine.objects.Add(this);
         }
 
@@ -28,10 +61,8 @@ namespace UnityEngine
         {
             component.gameObject = this;
             components.Add(component);
-            if (component is MonoBehaviour script && !prefab)
-            {
-                Engine.Made(script);
-            }
+            if (component is MonoBehaviour script)
+                Engine.made.Add(script);
             return component;
         }
     }
@@ -54,11 +85,11 @@ namespace UnityEngine
         public void StartCoroutine(IEnumerator routine) => Engine.Run(this, routine);
     }
 
-    public class Transform : Component
+    public class Transform
     {
         public Vector3 position;
         public Vector3 localScale = new Vector3(1, 1, 1);
-        public Transform parent;
-        public void SetParent(Transform p) => parent = p;
+        // Positions are the world's: no hierarchy.
+        public void SetParent(Transform parent) { }
     }
 }
