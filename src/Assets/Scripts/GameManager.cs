@@ -36,7 +36,7 @@ public class GameManager : MonoBehaviour
 
         if (System.IO.File.Exists(path))
         {
-            Save = JsonConvert.DeserializeObject<GameSave>(System.IO.File.ReadAllText(path));
+            Save = JsonConvert.DeserializeObject<GameSave>(System.IO.File.ReadAllText(path), new JsonSerializerSettings { ObjectCreationHandling = ObjectCreationHandling.Replace });
         }
     }
 
