@@ -66,11 +66,13 @@ public class Jobs
     {
         Begin();
         Step("Play");
-        Step("Left 100");
         var player = FindObjectOfType<Player>();
+        Array.Resize(ref player.skins[3].sprites, 1);
+        Step("Alpha4 Left 100");
         Assert.Equal((0f, false), (player.transform.position.x, player.canMove));
         Step("Left 160");
         Assert.Equal((-8f, true), (player.transform.position.x, player.canMove));
+        Step("Alpha1 10");
         var (y, score) = (player.transform.position.y, player.score);
         Step("Alpha4 10");
         Assert.NotEqual(y, player.transform.position.y);

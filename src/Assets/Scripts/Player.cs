@@ -105,7 +105,7 @@ public class Player : MonoBehaviour
             {
                 _lastSprite++;
             }
-            if (_lastSprite == skins.FirstOrDefault(q => q.skin == playerSkin).sprites.Length)
+            if (_lastSprite >= skins.FirstOrDefault(q => q.skin == playerSkin).sprites.Length)
             {
                 _lastSprite = 0;
             }
