@@ -15,7 +15,7 @@ public class Singleton<T> : MonoBehaviour where T : MonoBehaviour
             {
                 if (_instance == null && !_quitting)
                 {
-                    _instance = (T)FindObjectOfType(typeof(T));
+                    _instance = FindObjectOfType<T>();
 
                     if (_instance == null)
                     {
