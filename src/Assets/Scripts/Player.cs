@@ -43,7 +43,7 @@ public class Player : MonoBehaviour
     public PlayerSkin[] skins;
 
     int _lastSprite;
-    float index;
+    float bobTime;
     float _invulnTimer;
     public bool invulnerable;
     Color origColor;
@@ -155,8 +155,8 @@ public class Player : MonoBehaviour
             _rb.position = new Vector2(Mathf.Clamp(_rb.position.x + horizontal * Time.deltaTime * MoveSpeed, moveMin, moveMax), _rb.position.y);
         }
 
-        index += Time.deltaTime;
-        float y = sinY * Mathf.Sin(omegaY * index);
+        bobTime += Time.deltaTime;
+        float y = sinY * Mathf.Sin(omegaY * bobTime);
         _rb.position = Vector2.Lerp(_rb.position, new Vector2(_rb.position.x, _rb.position.y + y), Time.deltaTime);
 
         score++;
