@@ -48,7 +48,7 @@ public class Player : MonoBehaviour
     public bool invulnerable;
     Color origColor;
 
-    bool isDed;
+    bool isDead;
 
     public void PlayerPickup(PickupType pickupType){
         switch(pickupType){
@@ -165,7 +165,7 @@ public class Player : MonoBehaviour
 
     void Dead()
     {
-        if (isDed)
+        if (isDead)
         {
             return;
         }
@@ -173,7 +173,7 @@ public class Player : MonoBehaviour
         if (FindObjectOfType<GameManager>().Save.HighScore < score)
             FindObjectOfType<GameManager>().Save.HighScore = score;
 
-        isDed = true;
+        isDead = true;
         FindObjectOfType<GameManager>().PlayerDead();
     }
 
